@@ -1,0 +1,115 @@
+using System;
+using System.Windows.Forms;
+
+using TelriVik;
+using TelriVik.Launcher;
+using TelriVikCom.MiwsExcept;
+using TelriVikCom.ComConst;
+using TelriVikCom.Initialize;
+
+namespace AppLaunch
+{
+    /// <summary>
+    /// Starts the program in the RLP folder with both registry keys. It differs from
+    /// WebRegistryLauncher only in the fourth start argument and in skipping the z() call.
+    /// </summary>
+    class WebLauncher:AbAppExecute 
+    {
+        //  variable
+        private String myArg = (string)(ResourceStrings.dh());
+
+        //  const
+        private static String MY_EXE = (string)(ResourceStrings.dg());
+
+        //  delegation implement
+        public override bool processStart()
+        {
+			return WebHelper.LaunchWebProgram(this);
+		}
+
+        //  constructor
+        public WebLauncher()
+        {
+        }
+
+        internal class WebHelper
+        {
+            public WebHelper()
+            {
+            }
+            internal static string JoinMessage(string first, string second) { return first + second; }
+
+            internal static void WriteLog(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
+
+            internal static string JoinExecutablePath(string first, string second, string third) { return first + second + third; }
+
+            internal static object RlpInitDataInstance() { return InitData.Instance; }
+
+            internal static string RlpArgument(object data) { return ((InitData)data).ArgRegRLP; }
+
+            internal static string FormatRlpKey(string format, object value) { return String.Format(format, value); }
+
+            internal static object WebInitDataInstance() { return InitData.Instance; }
+
+            internal static string WebRegArgumentOf(object data) { return ((InitData)data).ArgRegWeb; }
+
+            internal static string FormatWebRegistry(string format, object value) { return String.Format(format, value); }
+
+            internal static string JoinWebText(string first, string second) { return first + second; }
+
+            internal static DialogResult ShowWebOutMode(object error) { return ((MiwsException)error).NtOutwithMode(); }
+
+            internal static string WebExceptionMessage(object error) { return ((Exception)error).Message; }
+
+            internal static void SetExceptionParameter(object error, string message) { ((MiwsException)error).SetParameter(message); }
+
+            internal static DialogResult ShowWebErrorDialog(object error) { return ((MiwsException)error).NtErrOutWithDialog(); }
+
+            internal static void LogWebFailure(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
+
+            /// <summary>
+            /// Returns true only when the start call returns 1. Every exception is shown in a
+            /// dialog and turned into false.
+            /// </summary>
+            internal static bool LaunchWebProgram(object launcher)
+            {
+			    string exePath, arguments;
+			    int result = 0;
+			    // Made before the try so the finally block always has an object to log through.
+			    MiwsException error = new MiwsException((string)( JoinMessage(((WebLauncher)launcher).myArg, (string)(ResourceStrings.di()))));
+			    try
+			    {
+				    try
+				    {
+					    WriteLog(error, 1, (string)(ResourceStrings.dd()));
+					    // RlpPath comes from the shared settings, so it must be set before this
+					    // runs. A null value concatenates as empty, which leaves a relative path.
+					    exePath = (string)( JoinExecutablePath(RegistrySettings.Instance.RlpPath, (string)(ResourceStrings.dj()), WebLauncher.MY_EXE));
+					    // Both keys are always formatted in; an empty argument still leaves the
+					    // fixed text of its format.
+					    arguments = (string)( JoinWebText(FormatRlpKey( RegistrySettings.RlpRegistryPath, (object)(RlpArgument(RlpInitDataInstance()))), FormatWebRegistry( RegistrySettings.WebRegistryPath, (object)(WebRegArgumentOf(WebInitDataInstance())))));
+					    result = ( ((AbAppExecute)launcher).__na53c716aaaa27d4c6da9f0f9(exePath,arguments, null,true,false));
+				    }
+				    catch(MiwsException miwsError)
+				    {
+					    ShowWebOutMode((object)(miwsError));
+				    }
+				    catch(Exception otherError)
+				    {
+					    SetExceptionParameter((object)(error), (string)( WebExceptionMessage((object)(otherError))));
+					    ShowWebErrorDialog((object)(error));
+				    }
+			    }
+			    finally
+			    {
+				    LogWebFailure(error, 1, (string)(ResourceStrings.de()));
+			    }
+			    // result stays 0 after any exception, so a failed start and an error return the
+			    // same value.
+			    if ( result != 1) { return false;}
+			    return true;
+		    }
+        }
+    }
+
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Windows.Forms;
+
+
+using TelriVik;
+using TelriVik.Launcher;
+using TelriVikCom.MiwsExcept;
+using TelriVikCom.ComConst;
+using TelriVikCom.Initialize;
+
+
+namespace AppLaunch
+{
+    /// <summary>
+    /// Starts the program that lives in the RLP folder, passing the RLP and Web registry keys as
+    /// arguments.
+    /// </summary>
+    class WebRegistryLauncher:AbAppExecute 
+    {
+        //  variable
+        private String myArg = (string)(ResourceStrings.dz());
+
+        //  const
+        private static String MY_EXE = (string)(ResourceStrings.dy());
+
+        //  delegation implement
+        public override bool processStart()
+        {
+			return RegistryHelper.LaunchWebRegistry(this);
+		}
+
+        //  constructor
+        public WebRegistryLauncher()
+        {
+        }
+
+        internal class RegistryHelper
+        {
+            public RegistryHelper()
+            {
+            }
+            internal static string JoinMessage(string first, string second) { return first + second; }
+
+            internal static void WriteLog(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
+
+            internal static string JoinExecutablePath(string first, string second, string third) { return first + second + third; }
+
+            internal static object RlpInitDataInstance() { return InitData.Instance; }
+
+            internal static string RlpArgument(object data) { return ((InitData)data).ArgRegRLP; }
+
+            internal static string FormatRlpKey(string format, object value) { return String.Format(format, value); }
+
+            internal static object InitDataInstance() { return InitData.Instance; }
+
+            internal static string WebRegArgument(object data) { return ((InitData)data).ArgRegWeb; }
+
+            internal static string FormatWebUrl(string format, object value) { return String.Format(format, value); }
+
+            internal static string JoinLaunchPath(string first, string second) { return first + second; }
+
+            internal static DialogResult ShowOutModeResult(object error) { return ((MiwsException)error).NtOutwithMode(); }
+
+            internal static string ExceptionMessageText(object error) { return ((Exception)error).Message; }
+
+            internal static void SetExceptionParameter(object error, string message) { ((MiwsException)error).SetParameter(message); }
+
+            internal static DialogResult ShowErrorOutcome(object error) { return ((MiwsException)error).NtErrOutWithDialog(); }
+
+            internal static void LogFailureOut(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
+
+            /// <summary>
+            /// Same pattern as the other launchers: one prepared exception, a closing log line in
+            /// finally, and true only on result 1.
+            /// </summary>
+            internal static bool LaunchWebRegistry(object launcher)
+            {
+			    string exePath;
+			    string arguments;
+			    int result = 0;
+			    // Made before the try so the finally block always has an object to log through.
+			    MiwsException error = new MiwsException((string)( JoinMessage(((WebRegistryLauncher)launcher).myArg, (string)(ResourceStrings.di()))));
+			    try
+			    {
+				    try
+				    {
+					    WriteLog(error, 1, (string)(ResourceStrings.dd()));
+					    ((AbAppExecute)launcher).z();
+					    // The path is RlpPath plus a separator from resources plus the file name,
+					    // with no check that the file exists before the start call.
+					    exePath = (string)( JoinExecutablePath(RegistrySettings.Instance.RlpPath, (string)(ResourceStrings.dj()), WebRegistryLauncher.MY_EXE));
+					    // Unlike BuildRlpPath and BuildWebPath, both keys are always passed here,
+					    // even when they equal the defaults.
+					    arguments = (string)( JoinLaunchPath(FormatRlpKey( RegistrySettings.RlpRegistryPath, (object)(RlpArgument(RlpInitDataInstance()))), FormatWebUrl( RegistrySettings.WebRegistryPath, (object)(WebRegArgument(InitDataInstance())))));
+					    result = ( ((AbAppExecute)launcher).__na53c716aaaa27d4c6da9f0f9(exePath, arguments, null,false,false));
+				    }
+				    catch(MiwsException miwsError)
+				    {
+					    ShowOutModeResult((object)(miwsError));
+				    }
+				    catch(Exception otherError)
+				    {
+					    SetExceptionParameter((object)(error), (string)( ExceptionMessageText((object)(otherError))));
+					    ShowErrorOutcome((object)(error));
+				    }
+			    }
+			    finally
+			    {
+				    LogFailureOut(error, 1, (string)(ResourceStrings.de()));
+			    }
+			    // Any caught exception leaves result at 0, so this returns false.
+			    if ( result != 1) { return false;}
+			    return true;
+		    }
+        }
+    }
+}
