@@ -20,7 +20,7 @@ namespace AppLaunch
             for (int i = 0; i < charArray.Length; i++)
             {
                 // Each character is XORed into the hash and then rotated right by one bit. For
-                // "ab", the result is 2147483696.
+                // "a", the result is 2147483696, and for "ab" 1073741865.
                 hashCode = hashCode ^ charArray[i];
                 hashCode = hashCode >> 1 | (hashCode & 1) << 31;
             }
