@@ -63,7 +63,9 @@ namespace AppLaunch
 				/***
 				 * 引数取得
 				 **/
-				getArgumentInfo( InitData.Instance.ArgBat, out src_folder, out tranInfoFileName );
+				if( !getArgumentInfo( InitData.Instance.ArgBat, out src_folder, out tranInfoFileName )){
+					return r_bool;
+				}
 
 				// These fields feed processStart, so initializeApp must run first or the path and
 				// argument building sees nulls.
@@ -122,8 +124,8 @@ namespace AppLaunch
         }
 
         /// <summary>
-        /// Returns true only when the final launch call reports 1; the extraction branch leaves
-        /// rltmp at 0, so that path returns false even on success.
+        /// Returns true only when the final launch call reports 1, or the extraction launcher
+        /// started its program.
         /// </summary>
         public override bool processStart()
         {
@@ -209,6 +211,7 @@ namespace AppLaunch
                         miwsExceptObj.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fb());
                         throw miwsExceptObj;
                     }
+                    rltmp = 1;
                 }
                 else
                 {
