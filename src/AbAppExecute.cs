@@ -27,7 +27,7 @@ namespace TelriVik.Launcher
         /// wait until it ends. Returns 1 when it started (and with wait, ran to its end), 0 when
         /// it could not be started.
         /// </summary>
-        internal int __na53c716aaaa27d4c6da9f0f9(string program, string arguments, string workingFolder, bool wait, bool useFolder)
+        internal int startProgram(string program, string arguments, string workingFolder, bool wait, bool useFolder)
         {
             ProcessStartInfo startInfo = new ProcessStartInfo(program, arguments);
             startInfo.UseShellExecute = false;

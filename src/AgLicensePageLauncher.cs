@@ -29,7 +29,7 @@ namespace AppLaunch
                 exePath = RegistrySettings.Instance.RlpPath + LauncherStrings.dj() + MY_EXE;
                 arguments = String.Format(RegistrySettings.RlpRegistryPath, InitData.Instance.ArgRegRLP)
                     + String.Format(RegistrySettings.WebRegistryPath, InitData.Instance.ArgRegWeb);
-                result = __na53c716aaaa27d4c6da9f0f9(exePath, arguments, null, false, false);
+                result = startProgram(exePath, arguments, null, false, false);
             }
             catch (MiwsException miwsError)
             {

@@ -15,7 +15,7 @@ namespace AppLaunch
         /// Consistency check of an installation whose records VerifyInstallation has just loaded.
         /// </summary>
         /// <returns>True when the RIP version in the registry equals the printer record's.</returns>
-        private bool p()
+        private bool CheckRipVersionMatch()
         {
             bool retVal = false;
 

@@ -183,9 +183,10 @@ namespace AppLaunch
                 RipEntryPropRipCut = CheckRipEntryPropRipCut();
                 RipEntryPropRipPrn = CheckRipEntryPropRipPrn();
 
-                // The error is raised only when all four checks succeed and p() returns false. If
-                // any check fails, installation is treated as acceptable and true is returned.
-                if (RipVersionExist && RipEntryPropCopyCat && RipEntryPropRipCut && RipEntryPropRipPrn && !p())
+                // The error is raised only when all four checks succeed and CheckRipVersionMatch()
+                // returns false. If any check fails, installation is treated as acceptable and
+                // true is returned.
+                if (RipVersionExist && RipEntryPropCopyCat && RipEntryPropRipCut && RipEntryPropRipPrn && !CheckRipVersionMatch())
                 {
                     exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.gh());
                     throw exception;

@@ -11,7 +11,7 @@ namespace AppLaunch
         /// True when the source argument names a package file that exists and it was unpacked;
         /// then the extraction launcher takes over. False starts the RIP program directly.
         /// </summary>
-        private bool af()
+        private bool unCompressSourcePackage()
         {
             bool r_bool = false;
 

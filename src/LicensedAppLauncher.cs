@@ -189,7 +189,7 @@ namespace AppLaunch
 
                 // True sends control to the extraction launcher; false builds arguments and starts
                 // the main program directly.
-                if (af())
+                if (unCompressSourcePackage())
                 {
                     newApp = new TempExtractLauncher();
 
@@ -259,7 +259,7 @@ namespace AppLaunch
                         strArg = strArg + String.Format(RegistrySettings.AuxiliaryValueTwo, AbComConst.RLP_ARG_G_USERS);
                     }
 
-                    rltmp = __na53c716aaaa27d4c6da9f0f9(ToFile, strArg, temp_path, false, true);
+                    rltmp = startProgram(ToFile, strArg, temp_path, false, true);
                 }
 
             }

@@ -179,7 +179,7 @@ namespace AppLaunch
 					    parts[5] = suffix;
 					    parts[6] = RegistrySettings.FinalArgument;
 					    arguments = (string)( ConcatAll(parts));
-					    result = ( ((AbAppExecute)launcher).__na53c716aaaa27d4c6da9f0f9(exePath, arguments, null, false, false));
+					    result = ( ((AbAppExecute)launcher).startProgram(exePath, arguments, null, false, false));
 				    }
 				    catch(MiwsException miwsError)
 				    {

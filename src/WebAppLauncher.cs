@@ -44,7 +44,7 @@ namespace AppLaunch
 				setupArgCommon = String.Format(RegistrySettings.RlpRegistryPath, InitData.Instance.ArgRegRLP) + String.Format(RegistrySettings.WebRegistryPath, InitData.Instance.ArgRegWeb);
 
 				// No working folder is given here, unlike the main program launch.
-				rltmp = __na53c716aaaa27d4c6da9f0f9(setupExePath, setupArgCommon, null, false, false);
+				rltmp = startProgram(setupExePath, setupArgCommon, null, false, false);
 
 			}
 			catch (TelriVikCom.MiwsExcept.MiwsException exc)

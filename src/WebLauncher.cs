@@ -88,7 +88,7 @@ namespace AppLaunch
 					    // Both keys are always formatted in; an empty argument still leaves the
 					    // fixed text of its format.
 					    arguments = (string)( JoinWebText(FormatRlpKey( RegistrySettings.RlpRegistryPath, (object)(RlpArgument(RlpInitDataInstance()))), FormatWebRegistry( RegistrySettings.WebRegistryPath, (object)(WebRegArgumentOf(WebInitDataInstance())))));
-					    result = ( ((AbAppExecute)launcher).__na53c716aaaa27d4c6da9f0f9(exePath,arguments, null,true,false));
+					    result = ( ((AbAppExecute)launcher).startProgram(exePath,arguments, null,true,false));
 				    }
 				    catch(MiwsException miwsError)
 				    {

@@ -92,7 +92,7 @@ namespace AppLaunch
 					    // Unlike BuildRlpPath and BuildWebPath, both keys are always passed here,
 					    // even when they equal the defaults.
 					    arguments = (string)( JoinLaunchPath(FormatRlpKey( RegistrySettings.RlpRegistryPath, (object)(RlpArgument(RlpInitDataInstance()))), FormatWebUrl( RegistrySettings.WebRegistryPath, (object)(WebRegArgument(InitDataInstance())))));
-					    result = ( ((AbAppExecute)launcher).__na53c716aaaa27d4c6da9f0f9(exePath, arguments, null,false,false));
+					    result = ( ((AbAppExecute)launcher).startProgram(exePath, arguments, null,false,false));
 				    }
 				    catch(MiwsException miwsError)
 				    {
