@@ -53,14 +53,14 @@ namespace TelriVik.Launcher
         }
 
         /// <summary>
-        /// LoadWebSettings leaves WebPath null when the RLP key has no install folder; then the
-        /// install folder that was read (RlpPath) stands in for it.
+        /// LoadWebSettings leaves RlpPath null when the RLP key has no install folder; then the
+        /// web install folder (WebPath) stands in for it.
         /// </summary>
-        internal void z()
+        internal void fillMissingRlpPath()
         {
-            if (RegistrySettings.Instance.WebPath == null)
+            if (RegistrySettings.Instance.RlpPath == null)
             {
-                RegistrySettings.Instance.WebPath = RegistrySettings.Instance.RlpPath;
+                RegistrySettings.Instance.RlpPath = RegistrySettings.Instance.WebPath;
             }
         }
     }

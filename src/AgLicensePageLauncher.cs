@@ -7,7 +7,7 @@ using TelriVikCom.Initialize;
 namespace AppLaunch
 {
     /// <summary>
-    /// Starts the licence page program from the web folder (RlpPath) with the RLP and Web registry
+    /// Starts the licence page program from the web folder (WebPath) with the RLP and Web registry
     /// keys, without waiting for it.
     /// </summary>
     class AgLicensePageLauncher : AbAppExecute
@@ -26,7 +26,7 @@ namespace AppLaunch
             try
             {
                 error.NtLogOut(1, LauncherStrings.dd());
-                exePath = RegistrySettings.Instance.RlpPath + LauncherStrings.dj() + MY_EXE;
+                exePath = RegistrySettings.Instance.WebPath + LauncherStrings.dj() + MY_EXE;
                 arguments = String.Format(RegistrySettings.RlpRegistryPath, InitData.Instance.ArgRegRLP)
                     + String.Format(RegistrySettings.WebRegistryPath, InitData.Instance.ArgRegWeb);
                 result = startProgram(exePath, arguments, null, false, false);

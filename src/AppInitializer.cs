@@ -94,8 +94,7 @@ namespace AppLaunch
                     throw exception;
                 }
 
-                // The install folder read from the web key is stored in RlpPath.
-                RegistrySettings.Instance.RlpPath = Value.ToString();
+                RegistrySettings.Instance.WebPath = Value.ToString();
 
                 //------------------------------
                 // RIP RLPディレクトリパス取得処理
@@ -114,7 +113,7 @@ namespace AppLaunch
                 // it untouched.
                 Value = new StringBuilder(AbComConst.REG_MAX_KEY_SIZE);
 
-                // Unlike the web key, a failed read here is not an error. WebPath is set to null
+                // Unlike the web key, a failed read here is not an error. RlpPath is set to null
                 // and the method still returns true.
                 if ( NtComDllCtrl.GetSzEntry(
                       AbComConst.REG_LOCAL_MACHINE
@@ -122,12 +121,12 @@ namespace AppLaunch
                     , AbComConst.REG_KEY_INSTALLDIR
                     , Value) != AbComConst.NT_SUCCESS )
                 {
-                    // Later code that reads WebPath must handle null.
-                    RegistrySettings.Instance.WebPath = null;
+                    // Later code that reads RlpPath must handle null.
+                    RegistrySettings.Instance.RlpPath = null;
                 }
                 else
                 {
-                    RegistrySettings.Instance.WebPath = Value.ToString();
+                    RegistrySettings.Instance.RlpPath = Value.ToString();
                 }
 
                 //----------------------------------------

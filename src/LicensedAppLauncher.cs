@@ -215,13 +215,13 @@ namespace AppLaunch
                 }
                 else
                 {
-                    // Runs before WebPath is read, which the two paths below depend on.
-                    z();
+                    // Runs before RlpPath is read, which the two paths below depend on.
+                    fillMissingRlpPath();
 
-                    // Program path is WebPath, a separator, then the value taken from the source
+                    // Program path is RlpPath, a separator, then the value taken from the source
                     // folder argument.
-                    ToFile = RegistrySettings.Instance.WebPath + LauncherStrings.dj() + COPY_SOURCE_FOLDER;
-                    temp_path = RegistrySettings.Instance.WebPath + LauncherStrings.dj();
+                    ToFile = RegistrySettings.Instance.RlpPath + LauncherStrings.dj() + COPY_SOURCE_FOLDER;
+                    temp_path = RegistrySettings.Instance.RlpPath + LauncherStrings.dj();
                     getArgKey(ref argKey);
 
                     // Argument order is the remaining arguments, separator, formatted registry

@@ -48,8 +48,8 @@ namespace AppLaunch
         /// the process.
         /// </summary>
         private static RegistrySettings instance = null;
-        private string rlpPath;
         private string webPath;
+        private string rlpPath;
         private string packagePath;
         private string batchPath;
         private bool isReady;
@@ -144,16 +144,16 @@ namespace AppLaunch
             set { batchPath = value; }
 		}
 
-        public string RlpPath
-        {
-            get { return rlpPath; }
-            set { rlpPath = value; }
-		}
-
         public string WebPath
         {
             get { return webPath; }
             set { webPath = value; }
+		}
+
+        public string RlpPath
+        {
+            get { return rlpPath; }
+            set { rlpPath = value; }
 		}
 
         /// <summary>

@@ -26,8 +26,8 @@ namespace AppLaunch
                 {
                     try
                     {
-                        ((AbAppExecute)launcher).z();
-                        backupFolder = (string)(JoinFour(RegistrySettings.Instance.WebPath, (string)(ResourceStrings.dj()), GetBackupFolder(), (string)(JoinStrings((string)(ResourceStrings.dj()), startTime.ToString("yyyyMMddHHmmss")))));
+                        ((AbAppExecute)launcher).fillMissingRlpPath();
+                        backupFolder = (string)(JoinFour(RegistrySettings.Instance.RlpPath, (string)(ResourceStrings.dj()), GetBackupFolder(), (string)(JoinStrings((string)(ResourceStrings.dj()), startTime.ToString("yyyyMMddHHmmss")))));
                         CreateFolder(backupFolder);
                         copyPath = (string)(JoinThree(backupFolder, (string)(ResourceStrings.dj()), FileNameOf(RegistrySettings.Instance.PackagePath)));
                         CopyFile(RegistrySettings.Instance.PackagePath, copyPath);

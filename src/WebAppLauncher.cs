@@ -14,7 +14,7 @@ using AppLaunch;
 namespace AppLaunch
 {
     /// <summary>
-    /// Starts the setup program from the RLP folder, passing the formatted RLP and web registry
+    /// Starts the setup program from the web folder, passing the formatted RLP and web registry
     /// paths.
     /// </summary>
     class WebAppLauncher : AbAppExecute
@@ -38,7 +38,7 @@ namespace AppLaunch
                 miwsExceptObj.NtLogOut(1, LauncherStrings.dd());
 
 				/******** 引数作成 ************/
-				setupExePath = RegistrySettings.Instance.RlpPath + LauncherStrings.dj() + ExeFileName;
+				setupExePath = RegistrySettings.Instance.WebPath + LauncherStrings.dj() + ExeFileName;
 				// The two formatted registry paths are concatenated with no separator between
 				// them.
 				setupArgCommon = String.Format(RegistrySettings.RlpRegistryPath, InitData.Instance.ArgRegRLP) + String.Format(RegistrySettings.WebRegistryPath, InitData.Instance.ArgRegWeb);

@@ -10,8 +10,9 @@ using TelriVikCom.Initialize;
 namespace AppLaunch
 {
     /// <summary>
-    /// Starts the program in the RLP folder with both registry keys. It differs from
-    /// WebRegistryLauncher only in the fourth start argument and in skipping the z() call.
+    /// Starts the program in the web folder with both registry keys. It differs from
+    /// WebRegistryLauncher only in the fourth start argument and in skipping the
+    /// fillMissingRlpPath() call.
     /// </summary>
     class WebLauncher:AbAppExecute 
     {
@@ -82,9 +83,9 @@ namespace AppLaunch
 				    try
 				    {
 					    WriteLog(error, 1, (string)(ResourceStrings.dd()));
-					    // RlpPath comes from the shared settings, so it must be set before this
+					    // WebPath comes from the shared settings, so it must be set before this
 					    // runs. A null value concatenates as empty, which leaves a relative path.
-					    exePath = (string)( JoinExecutablePath(RegistrySettings.Instance.RlpPath, (string)(ResourceStrings.dj()), WebLauncher.MY_EXE));
+					    exePath = (string)( JoinExecutablePath(RegistrySettings.Instance.WebPath, (string)(ResourceStrings.dj()), WebLauncher.MY_EXE));
 					    // Both keys are always formatted in; an empty argument still leaves the
 					    // fixed text of its format.
 					    arguments = (string)( JoinWebText(FormatRlpKey( RegistrySettings.RlpRegistryPath, (object)(RlpArgument(RlpInitDataInstance()))), FormatWebRegistry( RegistrySettings.WebRegistryPath, (object)(WebRegArgumentOf(WebInitDataInstance())))));

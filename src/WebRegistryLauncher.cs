@@ -12,7 +12,7 @@ using TelriVikCom.Initialize;
 namespace AppLaunch
 {
     /// <summary>
-    /// Starts the program that lives in the RLP folder, passing the RLP and Web registry keys as
+    /// Starts the program that lives in the web folder, passing the RLP and Web registry keys as
     /// arguments.
     /// </summary>
     class WebRegistryLauncher:AbAppExecute 
@@ -85,10 +85,10 @@ namespace AppLaunch
 				    try
 				    {
 					    WriteLog(error, 1, (string)(ResourceStrings.dd()));
-					    ((AbAppExecute)launcher).z();
-					    // The path is RlpPath plus a separator from resources plus the file name,
+					    ((AbAppExecute)launcher).fillMissingRlpPath();
+					    // The path is WebPath plus a separator from resources plus the file name,
 					    // with no check that the file exists before the start call.
-					    exePath = (string)( JoinExecutablePath(RegistrySettings.Instance.RlpPath, (string)(ResourceStrings.dj()), WebRegistryLauncher.MY_EXE));
+					    exePath = (string)( JoinExecutablePath(RegistrySettings.Instance.WebPath, (string)(ResourceStrings.dj()), WebRegistryLauncher.MY_EXE));
 					    // Unlike BuildRlpPath and BuildWebPath, both keys are always passed here,
 					    // even when they equal the defaults.
 					    arguments = (string)( JoinLaunchPath(FormatRlpKey( RegistrySettings.RlpRegistryPath, (object)(RlpArgument(RlpInitDataInstance()))), FormatWebUrl( RegistrySettings.WebRegistryPath, (object)(WebRegArgument(InitDataInstance())))));

@@ -81,8 +81,8 @@ namespace AppLaunch.Tests
             InitData.Instance.RegRLP = AbComConst.REG_KEY_ROOT + "NoRLP";
 
             Assert.True(new AppInitializer().LoadWebSettings());
-            Assert.Equal(installation.Folder + "/web", RegistrySettings.Instance.RlpPath);
-            Assert.Null(RegistrySettings.Instance.WebPath);
+            Assert.Equal(installation.Folder + "/web", RegistrySettings.Instance.WebPath);
+            Assert.Null(RegistrySettings.Instance.RlpPath);
         }
     }
 }
