@@ -19,11 +19,11 @@ namespace AppLaunch
         {
             bool retVal = false;
 
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.gd());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.gd());
 
             try
             {
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 StringBuilder Value = new StringBuilder(AbComConst.REG_MAX_KEY_SIZE);
 
@@ -48,7 +48,7 @@ namespace AppLaunch
             }
             finally
             {
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }

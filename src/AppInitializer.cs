@@ -26,7 +26,7 @@ namespace AppLaunch
 
         public AppInitializer()
         {
-            MyClassName = (string)LauncherStrings.gl();
+            MyClassName = LauncherStrings.gl();
             regFileAccess = new RegFileAccess();
         }
 
@@ -56,14 +56,14 @@ namespace AppLaunch
             string path = null;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.gi());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.gi());
 
             // The order matters. The web key is read first and a failure aborts the method, while
             // a missing RLP entry below is tolerated.
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 //------------------------------
                 // RIP webディレクトリパス取得処理
@@ -90,7 +90,7 @@ namespace AppLaunch
                     , AbComConst.REG_KEY_INSTALLDIR
                     , Value) != AbComConst.NT_SUCCESS )
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.gj() + path + (string)LauncherStrings.gk());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.gj() + path + LauncherStrings.gk());
                     throw exception;
                 }
 
@@ -146,7 +146,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
 
@@ -168,12 +168,12 @@ namespace AppLaunch
             bool RipEntryPropRipPrn = false;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.gg());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.gg());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 // Every check runs, even after an earlier one returns false. The last three also
                 // load the printer, cutter and copycat records into PropResource as a side effect.
@@ -187,7 +187,7 @@ namespace AppLaunch
                 // true is returned.
                 if (RipVersionExist && RipEntryPropCopyCat && RipEntryPropRipCut && RipEntryPropRipPrn && !CheckRipVersionMatch())
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.gh());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.gh());
                     throw exception;
                 }
 
@@ -209,7 +209,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }
@@ -227,12 +227,12 @@ namespace AppLaunch
             bool retVal = false;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.gf());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.gf());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 path = InitData.Instance.RegRLP;
 
@@ -257,7 +257,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }
@@ -279,12 +279,12 @@ namespace AppLaunch
             string message = null;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.gb());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.gb());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 // All four checks always run. This loads the PropResource records that
                 // CheckRipPropMatch compares next.
@@ -328,7 +328,7 @@ namespace AppLaunch
                     // the error and returns false.
                     if (regFileAccess.DelEntry(AbComConst.RLP_ADMIN_CHECK_USERS, AbComConst.REG_LOCAL_MACHINE, AbComConst.REG_KEY_ROOT, AbComConst.REG_KEY_MIWS_SETTING) != AbComConst.NT_SUCCESS)
                     {
-                        message = (string)LauncherStrings.gc();
+                        message = LauncherStrings.gc();
                         exception.SetParameter(MiwsException.OUT_MODE_ERROUT, message);
                         throw exception;
                     }
@@ -352,7 +352,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }
@@ -369,12 +369,12 @@ namespace AppLaunch
             bool retVal = false;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.ga());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.ga());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 path = AbComConst.REG_KEY_ROOT;
 
@@ -397,7 +397,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }
@@ -412,12 +412,12 @@ namespace AppLaunch
             bool retVal = false;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.fz());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.fz());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 // SetupPropCopyCat runs only after CheckMiwsEnvInfo succeeds. If the environment
                 // info is missing, PropResource.propCopyCat is not set up by this call.
@@ -446,7 +446,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }
@@ -465,12 +465,12 @@ namespace AppLaunch
             bool retVal = false;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.fy());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.fy());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 PropResourceIO propResourcesIO = new PropResourceIO();
 
@@ -478,7 +478,7 @@ namespace AppLaunch
                 // returns false.
                 if (!NtComDllCtrl.IsExistKey(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP))
                 {
-                    message = (string)LauncherStrings.fw() + InitData.Instance.RegRLP + (string)LauncherStrings.cp();
+                    message = LauncherStrings.fw() + InitData.Instance.RegRLP + LauncherStrings.cp();
                     exception.SetParameter(MiwsException.OUT_MODE_ERROUT, message);
                     throw exception;
                 }
@@ -493,14 +493,14 @@ namespace AppLaunch
                     , AbComConst.REG_KEY_BINDIR
                     , Value) != AbComConst.NT_SUCCESS)
                 {
-                    message = (string)LauncherStrings.fx() + InitData.Instance.RegRLP + (string)LauncherStrings.et() + AbComConst.REG_KEY_BINDIR + (string)LauncherStrings.cp();
+                    message = LauncherStrings.fx() + InitData.Instance.RegRLP + LauncherStrings.et() + AbComConst.REG_KEY_BINDIR + LauncherStrings.cp();
                     exception.SetParameter(MiwsException.OUT_MODE_ERROUT, message);
                     throw exception;
                 }
 
                 // The file path is the bin folder, then a separator string, then the DLL name
                 // built from four constant parts.
-                path = Value.ToString() + (string)LauncherStrings.ef()
+                path = Value.ToString() + LauncherStrings.ef()
                     + AbComConst.MMK_CUTDLL_NAME1 + AbComConst.MMK_CUTDLL_NAME2
                     + AbComConst.MMK_CUTDLL_NAME3 + AbComConst.MMK_CUTDLL_NAME4;
 
@@ -531,7 +531,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }
@@ -550,19 +550,19 @@ namespace AppLaunch
             bool retVal = false;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.fv());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.fv());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 PropResourceIO propResourcesIO = new PropResourceIO();
 
                 // A missing RLP key is reported and the method returns false.
                 if (!NtComDllCtrl.IsExistKey(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP))
                 {
-                    message = (string)LauncherStrings.fw() + InitData.Instance.RegRLP + (string)LauncherStrings.cp();
+                    message = LauncherStrings.fw() + InitData.Instance.RegRLP + LauncherStrings.cp();
                     exception.SetParameter(MiwsException.OUT_MODE_ERROUT, message);
                     throw exception;
                 }
@@ -575,14 +575,14 @@ namespace AppLaunch
                     , AbComConst.REG_KEY_BINDIR
                     , Value) != AbComConst.NT_SUCCESS)
                 {
-                    message = (string)LauncherStrings.fx() + InitData.Instance.RegRLP + (string)LauncherStrings.et() + AbComConst.REG_KEY_BINDIR + (string)LauncherStrings.cp();
+                    message = LauncherStrings.fx() + InitData.Instance.RegRLP + LauncherStrings.et() + AbComConst.REG_KEY_BINDIR + LauncherStrings.cp();
                     exception.SetParameter(MiwsException.OUT_MODE_ERROUT, message);
                     throw exception;
                 }
 
                 // The path is the bin folder, then a separator, then the printer DLL name built
                 // from four constant parts.
-                path = Value.ToString() + (string)LauncherStrings.ef()
+                path = Value.ToString() + LauncherStrings.ef()
                     + AbComConst.MMK_PRNDLL_NAME1 + AbComConst.MMK_PRNDLL_NAME2
                     + AbComConst.MMK_PRNDLL_NAME3 + AbComConst.MMK_PRNDLL_NAME4;
 
@@ -611,7 +611,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }
@@ -628,12 +628,12 @@ namespace AppLaunch
             bool retVal = false;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.fs());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.fs());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 PropResourceIO propResourcesIO = new PropResourceIO();
 
@@ -657,7 +657,7 @@ namespace AppLaunch
                 // cutter record is not saved and the method returns false.
                 if (!propResourcesIO.SavePropRipPrn(InitData.Instance.RegRLP))
                 {
-                    message = (string)LauncherStrings.ft();
+                    message = LauncherStrings.ft();
                     exception.SetParameter(MiwsException.OUT_MODE_ERROUT, message);
                     throw exception;
                 }
@@ -665,7 +665,7 @@ namespace AppLaunch
                 // If this save fails, the printer record has already been written.
                 if (!propResourcesIO.SavePropRipCut(InitData.Instance.RegRLP))
                 {
-                    message = (string)LauncherStrings.fu();
+                    message = LauncherStrings.fu();
                     exception.SetParameter(MiwsException.OUT_MODE_ERROUT, message);
                     throw exception;
                 }
@@ -688,7 +688,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }
@@ -704,48 +704,48 @@ namespace AppLaunch
             bool retVal = false;
 
             //EXCEPTIONクラスのオブジェクト作成
-            MiwsException exception = new MiwsException(MyClassName + (string)LauncherStrings.fj());
+            MiwsException exception = new MiwsException(MyClassName + LauncherStrings.fj());
 
             try
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.dd());
+                exception.NtLogOut(1, LauncherStrings.dd());
 
                 // Every printer licence field except the format version must equal the default
                 // record for the copy to go ahead.
                 if (PropResource.propRipPrn.propAuthDate != PropResource.propResourceDef.propAuthDate)
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.fk());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fk());
                     throw exception;
                 }
                 if (PropResource.propRipPrn.propCancelKey != PropResource.propResourceDef.propCancelKey)
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.fl());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fl());
                     throw exception;
                 }
                 if (PropResource.propRipPrn.propLocaleID != PropResource.propResourceDef.propLocaleID)
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.fm());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fm());
                     throw exception;
                 }
                 if (PropResource.propRipPrn.propPcID != PropResource.propResourceDef.propPcID)
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.fn());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fn());
                     throw exception;
                 }
                 if (PropResource.propRipPrn.propProductNo != PropResource.propResourceDef.propProductNo)
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.fo());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fo());
                     throw exception;
                 }
                 if (PropResource.propRipPrn.propRipVersion != PropResource.propResourceDef.propRipVersion)
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.fp());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fp());
                     throw exception;
                 }
                 if (PropResource.propRipPrn.propSerialKey != PropResource.propResourceDef.propSerialKey)
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.fq());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fq());
                     throw exception;
                 }
                 // The cutter cancel key may match either the default or the copycat value. It
@@ -754,7 +754,7 @@ namespace AppLaunch
                 if ((((PropRipCut)PropResource.propRipCut).propCancelKey != PropResource.propResourceDef.propCancelKey)
                     & (((PropRipCut)PropResource.propRipCut).propCancelKey != PropResource.propCopyCat.propCancelKey))
                 {
-                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)LauncherStrings.fr());
+                    exception.SetParameter(MiwsException.OUT_MODE_ERROUT, LauncherStrings.fr());
                     throw exception;
                 }
 
@@ -776,7 +776,7 @@ namespace AppLaunch
             finally
             {
                 //トレースログ出力
-                exception.NtLogOut(1, (string)LauncherStrings.de());
+                exception.NtLogOut(1, LauncherStrings.de());
             }
             return retVal;
         }

@@ -14,7 +14,7 @@ namespace AppLaunch
     class LauncherFactory
     {
         //  const
-        private String MY_OWNER = (string)(ResourceStrings.df());
+        private String MY_OWNER = ResourceStrings.df();
 
         //  constructor
         public LauncherFactory()
@@ -26,10 +26,10 @@ namespace AppLaunch
         {
 			AbAppExecute launcher = null;
 			// Made before the try so the finally block always writes the closing log line.
-			MiwsException error = new MiwsException((string)( ModeHelper.JoinMessage(MY_OWNER, (string)(ResourceStrings.dc()))));
+			MiwsException error = new MiwsException(ModeHelper.JoinMessage(MY_OWNER, ResourceStrings.dc()));
 			try
 			{
-				ModeHelper.WriteLog(error, 1, (string)(ResourceStrings.dd()));
+				ModeHelper.WriteLog(error, 1, ResourceStrings.dd());
 
 				// Every branch reads InitData.Instance.ModeMiws again and compares it with one
 				// mode constant. The first match wins, so the order only matters if two constants
@@ -69,16 +69,16 @@ namespace AppLaunch
 			{
 				// A caught exception leaves launcher as null, and the method still returns
 				// normally.
-				ModeHelper.ShowModeOutResult((object)(miwsError));
+				ModeHelper.ShowModeOutResult(miwsError);
 			}
 			catch(Exception otherError)
 			{
-				ModeHelper.SetExceptionParameter((object)(error), (string)( ModeHelper.ModeExceptionMessage((object)(otherError))));
-				ModeHelper.ShowModeErrorDialog((object)(error));
+				ModeHelper.SetExceptionParameter(error, ModeHelper.ModeExceptionMessage(otherError));
+				ModeHelper.ShowModeErrorDialog(error);
 			}
 			finally
 			{
-				ModeHelper.LogModeErrorOut(error, 1, (string)(ResourceStrings.de()));
+				ModeHelper.LogModeErrorOut(error, 1, ResourceStrings.de());
 			}
 			// Null when nothing matched or something failed. The closing log line has already been
 			// written by finally.
@@ -102,43 +102,43 @@ namespace AppLaunch
 
             internal static string CurrentMode(object data) { return ((InitData)data).ModeMiws; }
 
-            internal static string LicenseMode() { return (string)(TelriVikCom.ComConst.AbComConst.MODE_LICENSE); }
+            internal static string LicenseMode() { return TelriVikCom.ComConst.AbComConst.MODE_LICENSE; }
             internal static bool IsLicenseMode(string first, string second) { return first == second; }
             internal static object InitDataForLicense() { return InitData.Instance; }
 
             internal static string LicenseModeValue(object data) { return ((InitData)data).ModeMiws; }
 
-            internal static string ProgramDownloadMode() { return (string)(TelriVikCom.ComConst.AbComConst.MODE_PROGRAMDL); }
+            internal static string ProgramDownloadMode() { return TelriVikCom.ComConst.AbComConst.MODE_PROGRAMDL; }
             internal static bool IsProgramDownloadMode(string first, string second) { return first == second; }
             internal static object InitDataForDownload() { return InitData.Instance; }
 
             internal static string DownloadModeValue(object data) { return ((InitData)data).ModeMiws; }
 
-            internal static string ProfileDownloadMode() { return (string)(TelriVikCom.ComConst.AbComConst.MODE_PROFILEDL); }
+            internal static string ProfileDownloadMode() { return TelriVikCom.ComConst.AbComConst.MODE_PROFILEDL; }
             internal static bool IsProfileDownloadMode(string first, string second) { return first == second; }
             internal static object InitDataForProfile() { return InitData.Instance; }
 
             internal static string ProfileModeValue(object data) { return ((InitData)data).ModeMiws; }
 
-            internal static string RipExeModeName() { return (string)(TelriVikCom.ComConst.AbComConst.MODE_RIPEXE); }
+            internal static string RipExeModeName() { return TelriVikCom.ComConst.AbComConst.MODE_RIPEXE; }
             internal static bool IsRipExeMode(string first, string second) { return first == second; }
             internal static object InitDataForRipExe() { return InitData.Instance; }
 
             internal static string RipExeModeValue(object data) { return ((InitData)data).ModeMiws; }
 
-            internal static string PrinterManagerMode() { return (string)(TelriVikCom.ComConst.AbComConst.MODE_PRINTERMANAGER); }
+            internal static string PrinterManagerMode() { return TelriVikCom.ComConst.AbComConst.MODE_PRINTERMANAGER; }
             internal static bool IsPrinterManagerMode(string first, string second) { return first == second; }
             internal static object InitDataForPrinter() { return InitData.Instance; }
 
             internal static string PrinterModeValue(object data) { return ((InitData)data).ModeMiws; }
 
-            internal static string ProfileManagerMode() { return (string)(TelriVikCom.ComConst.AbComConst.MODE_PROFILEMANAGER); }
+            internal static string ProfileManagerMode() { return TelriVikCom.ComConst.AbComConst.MODE_PROFILEMANAGER; }
             internal static bool IsProfileManagerMode(string first, string second) { return first == second; }
             internal static object InitDataForProfileManager() { return InitData.Instance; }
 
             internal static string ProfileManagerModeValue(object data) { return ((InitData)data).ModeMiws; }
 
-            internal static string AgLicensePageMode() { return (string)(TelriVikCom.ComConst.AbComConst.MODE_AGLICENSEPAGE); }
+            internal static string AgLicensePageMode() { return TelriVikCom.ComConst.AbComConst.MODE_AGLICENSEPAGE; }
             internal static bool IsAgLicensePageMode(string first, string second) { return first == second; }
             internal static DialogResult ShowModeOutResult(object error) { return ((MiwsException)error).NtOutwithMode(); }
 

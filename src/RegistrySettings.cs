@@ -74,7 +74,7 @@ namespace AppLaunch
         /// </summary>
         public string FormatRegKey(string mode)
         {
-			return  ValueHelper.FormatRegKeyText( RegKeyFormat, (object)( mode));
+			return  ValueHelper.FormatRegKeyText( RegKeyFormat, mode);
 		}
 
         /// <summary>
@@ -83,8 +83,8 @@ namespace AppLaunch
         /// </summary>
         public string BuildRlpPath()
         {
-			if (  ValueHelper.AreRlpKeysEqual(  ValueHelper.DefaultRlpKey(), (string)(  ValueHelper.RlpArgumentOf(ValueHelper.InitDataForRlp()))) ) {return "";}
-			return  ValueHelper.FormatRlpPath( RlpRegistryPath, (object)( ValueHelper.RlpArgumentValue(ValueHelper.InitDataForRlpPath())));
+			if (  ValueHelper.AreRlpKeysEqual(  ValueHelper.DefaultRlpKey(), ValueHelper.RlpArgumentOf(ValueHelper.InitDataForRlp())) ) {return "";}
+			return  ValueHelper.FormatRlpPath( RlpRegistryPath, ValueHelper.RlpArgumentValue(ValueHelper.InitDataForRlpPath()));
 		}
 
         /// <summary>
@@ -92,8 +92,8 @@ namespace AppLaunch
         /// </summary>
         public string BuildWebPath()
         {
-			if (  ValueHelper.AreWebKeysEqual(  ValueHelper.DefaultWebKey(), (string)(  ValueHelper.WebArgumentOf(ValueHelper.InitDataForWeb()))) ) {return "";}
-			return  ValueHelper.FormatWebPath( WebRegistryPath, (object)( ValueHelper.WebArgumentValue(ValueHelper.InitDataForWebPath())));
+			if (  ValueHelper.AreWebKeysEqual(  ValueHelper.DefaultWebKey(), ValueHelper.WebArgumentOf(ValueHelper.InitDataForWeb())) ) {return "";}
+			return  ValueHelper.FormatWebPath( WebRegistryPath, ValueHelper.WebArgumentValue(ValueHelper.InitDataForWebPath()));
 		}
 
         /// <summary>
@@ -102,17 +102,17 @@ namespace AppLaunch
         /// </summary>
         public string BuildBatPath()
         {
-			return  ValueHelper.FormatBatPath( BatchFormat, (object)( ValueHelper.BatArgumentOf(ValueHelper.InitDataForBat())));
+			return  ValueHelper.FormatBatPath( BatchFormat, ValueHelper.BatArgumentOf(ValueHelper.InitDataForBat()));
 		}
 
         public string BuildSecondaryPath(string value)
         {
-			return  ValueHelper.FormatSecondaryPath( SecondaryFormat, (object)( value));
+			return  ValueHelper.FormatSecondaryPath( SecondaryFormat, value);
 		}
 
         public string BuildTertiaryPath(string value)
         {
-			return  ValueHelper.FormatTertiaryPath( TertiaryFormat, (object)( value));
+			return  ValueHelper.FormatTertiaryPath( TertiaryFormat, value);
 		}
 
         public string GetFinalArgument()
@@ -162,21 +162,21 @@ namespace AppLaunch
         /// </summary>
         static RegistrySettings()
         {
-            RlpRegistryPath = (string)( ResourceStrings.dk());
-            WebRegistryPath = (string)( ResourceStrings.dl());
-            RegKeyFormat = (string)( ResourceStrings.dm());
-            BatchFormat = (string)( ResourceStrings.dn());
-            SecondaryFormat = (string)( ResourceStrings.dp());
-            ExecutableSuffix = (string)( ResourceStrings.dq());
-            TertiaryFormat = (string)( ResourceStrings.dr());
-            FinalArgument = (string)( ResourceStrings.ds());
-            AuxiliaryValueOne = (string)( ResourceStrings.dt());
-            AuxiliaryValueTwo = (string)( ResourceStrings.du());
+            RlpRegistryPath = ResourceStrings.dk();
+            WebRegistryPath = ResourceStrings.dl();
+            RegKeyFormat = ResourceStrings.dm();
+            BatchFormat = ResourceStrings.dn();
+            SecondaryFormat = ResourceStrings.dp();
+            ExecutableSuffix = ResourceStrings.dq();
+            TertiaryFormat = ResourceStrings.dr();
+            FinalArgument = ResourceStrings.ds();
+            AuxiliaryValueOne = ResourceStrings.dt();
+            AuxiliaryValueTwo = ResourceStrings.du();
             // Placeholder is set to an empty string instead of a resource value.
             Placeholder = "";
-            AuxiliaryValueThree = (string)( ResourceStrings.dv());
-            AuxiliaryValueFour = (string)( ResourceStrings.dw());
-            AuxiliaryValueFive = (string)( ResourceStrings.dx());
+            AuxiliaryValueThree = ResourceStrings.dv();
+            AuxiliaryValueFour = ResourceStrings.dw();
+            AuxiliaryValueFive = ResourceStrings.dx();
             // instance is reset to null so that the first Instance call creates the object.
             instance = null;
         }
@@ -188,7 +188,7 @@ namespace AppLaunch
             }
             internal static string FormatRegKeyText(string format, object value) { return String.Format(format, value); }
 
-            internal static string DefaultRlpKey() { return (string)(TelriVikCom.ComConst.AbComConst.REG_KEY_DEF_RLP); }
+            internal static string DefaultRlpKey() { return TelriVikCom.ComConst.AbComConst.REG_KEY_DEF_RLP; }
 
             internal static object InitDataForRlp() { return TelriVikCom.Initialize.InitData.Instance; }
 
@@ -202,7 +202,7 @@ namespace AppLaunch
 
             internal static string FormatRlpPath(string format, object value) { return String.Format(format, value); }
 
-            internal static string DefaultWebKey() { return (string)(TelriVikCom.ComConst.AbComConst.REG_KEY_DEF_WEB); }
+            internal static string DefaultWebKey() { return TelriVikCom.ComConst.AbComConst.REG_KEY_DEF_WEB; }
 
             internal static object InitDataForWeb() { return TelriVikCom.Initialize.InitData.Instance; }
 

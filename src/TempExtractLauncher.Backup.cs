@@ -21,32 +21,32 @@ namespace AppLaunch
                 string copyPath;
                 bool result = false;
                 System.DateTime startTime = CurrentTime();
-                MiwsException error = new MiwsException((string)(JoinStrings(((TempExtractLauncher)launcher).myArg, (string)(ResourceStrings.ee()))));
+                MiwsException error = new MiwsException(JoinStrings(((TempExtractLauncher)launcher).myArg, ResourceStrings.ee()));
                 try
                 {
                     try
                     {
                         ((AbAppExecute)launcher).fillMissingRlpPath();
-                        backupFolder = (string)(JoinFour(RegistrySettings.Instance.RlpPath, (string)(ResourceStrings.dj()), GetBackupFolder(), (string)(JoinStrings((string)(ResourceStrings.dj()), startTime.ToString("yyyyMMddHHmmss")))));
+                        backupFolder = JoinFour(RegistrySettings.Instance.RlpPath, ResourceStrings.dj(), GetBackupFolder(), JoinStrings(ResourceStrings.dj(), startTime.ToString("yyyyMMddHHmmss")));
                         CreateFolder(backupFolder);
-                        copyPath = (string)(JoinThree(backupFolder, (string)(ResourceStrings.dj()), FileNameOf(RegistrySettings.Instance.PackagePath)));
+                        copyPath = JoinThree(backupFolder, ResourceStrings.dj(), FileNameOf(RegistrySettings.Instance.PackagePath));
                         CopyFile(RegistrySettings.Instance.PackagePath, copyPath);
                         RegistrySettings.Instance.BatchPath = copyPath;
                         result = true;
                     }
                     catch (MiwsException miwsError)
                     {
-                        ShowOutMode((object)(miwsError));
+                        ShowOutMode(miwsError);
                     }
                     catch (Exception otherError)
                     {
-                        SetExceptionParameter((object)(error), (string)(ExceptionMessage((object)(otherError))));
-                        ShowErrorDialog((object)(error));
+                        SetExceptionParameter(error, ExceptionMessage(otherError));
+                        ShowErrorDialog(error);
                     }
                 }
                 finally
                 {
-                    WriteLog(error, 1, (string)(ResourceStrings.de()));
+                    WriteLog(error, 1, ResourceStrings.de());
                 }
                 return result;
             }

@@ -12,9 +12,9 @@ namespace AppLaunch
     partial class TempExtractLauncher:AbAppExecute
     {
         //  variable
-        private String myArg = (string)(ResourceStrings.eb());
+        private String myArg = ResourceStrings.eb();
         //  const
-        private static String MY_EXE = (string)(ResourceStrings.ea());
+        private static String MY_EXE = ResourceStrings.ea();
         //  delegation implement
         public override bool initializeApp()
         {
@@ -50,7 +50,7 @@ namespace AppLaunch
 
             internal static string JoinStrings(string first, string second) { return first + second; }
 
-            internal static string GetBackupFolder() { return (string)(TelriVikCom.ComConst.AbComConst.BACKUP_PROGRAM_FOLDER); }
+            internal static string GetBackupFolder() { return TelriVikCom.ComConst.AbComConst.BACKUP_PROGRAM_FOLDER; }
 
             internal static string JoinFour(string first, string second, string third, string fourth) { return first + second + third + fourth; }
 
@@ -82,7 +82,7 @@ namespace AppLaunch
 
             internal static string TempFolderPath() { return System.IO.Path.GetTempPath(); }
 
-            internal static string UnzipTempFolder() { return (string)(TelriVikCom.ComConst.AbComConst.UNZIP_TEMP_FOLDER); }
+            internal static string UnzipTempFolder() { return TelriVikCom.ComConst.AbComConst.UNZIP_TEMP_FOLDER; }
 
             internal static string JoinFolderPath(string first, string second) { return first + second; }
 
@@ -92,7 +92,7 @@ namespace AppLaunch
 
             internal static void SetExceptionCode(object error, int mode, string message) { ((MiwsException)error).SetParameter(mode, message); }
 
-            internal static string RipExeMode() { return (string)(TelriVikCom.ComConst.AbComConst.MODE_RIPEXE); }
+            internal static string RipExeMode() { return TelriVikCom.ComConst.AbComConst.MODE_RIPEXE; }
 
             internal static string JoinPathParts(string first, string second) { return first + second; }
 
@@ -133,17 +133,16 @@ namespace AppLaunch
 			    int result = 0;
 			    // The exception object is made before the try so the finally block can always
 			    // write the closing log line, on success as well as failure.
-			    MiwsException error = new MiwsException((string)( JoinText(((TempExtractLauncher)launcher).myArg, (string)(ResourceStrings.di()))));
+			    MiwsException error = new MiwsException(JoinText(((TempExtractLauncher)launcher).myArg, ResourceStrings.di()));
 			    try
 			    {
 				    try
 				    {
-					    WriteExceptionLog(error, 1, (string)(ResourceStrings.dd()));
-					    System.Reflection.Assembly entryAssembly = (Assembly)EntryAssembly();
-					    entryLocation = (string)( AssemblyLocation(entryAssembly));
+					    WriteExceptionLog(error, 1, ResourceStrings.dd());
+					    entryLocation = AssemblyLocation(EntryAssembly());
 					    // The unpack folder is simply appended to Path.GetTempPath(), which
 					    // already ends with a separator.
-					    unzipFolder = (string)( JoinFolderPath(TempFolderPath(), UnzipTempFolder()));
+					    unzipFolder = JoinFolderPath(TempFolderPath(), UnzipTempFolder());
 					    // The search goes into every subfolder, so the executable may sit at any
 					    // depth below the unpack folder.
 					    string[] found = FindFiles( unzipFolder, TempExtractLauncher.MY_EXE, SearchOption.AllDirectories);
@@ -152,22 +151,22 @@ namespace AppLaunch
 					    // mode.
 					    if ( found.Length <= 0)
 					    {
-						    SetExceptionCode(error, ErrorOutMode(), (string)(ResourceStrings.ec()));
+						    SetExceptionCode(error, ErrorOutMode(), ResourceStrings.ec());
 						    throw error;
 					    }
 					    // Directory.GetFiles gives no guaranteed order, so with several matches
 					    // the one started is not fixed.
-					    exePath = (string)( found[0]);
-					    regKey = (string)( RegistrySettings.Instance.FormatRegKey(RipExeMode()));
+					    exePath = found[0];
+					    regKey = RegistrySettings.Instance.FormatRegKey(RipExeMode());
 					    // Either half may be an empty string when its registry argument equals the
 					    // default key, and then that part is left out of the command line.
-					    regPaths = (string)( JoinPathParts(RegistrySettings.Instance.BuildRlpPath(), RegistrySettings.Instance.BuildWebPath()));
-					    batPath = (string)( RegistrySettings.Instance.BuildBatPath());
-					    secondaryPath = (string)( RegistrySettings.Instance.BuildSecondaryPath(RegistrySettings.Instance.BatchPath));
-					    tertiaryPath = (string)( RegistrySettings.Instance.BuildTertiaryPath((string)(ResourceStrings.ed())));
+					    regPaths = JoinPathParts(RegistrySettings.Instance.BuildRlpPath(), RegistrySettings.Instance.BuildWebPath());
+					    batPath = RegistrySettings.Instance.BuildBatPath();
+					    secondaryPath = RegistrySettings.Instance.BuildSecondaryPath(RegistrySettings.Instance.BatchPath);
+					    tertiaryPath = RegistrySettings.Instance.BuildTertiaryPath(ResourceStrings.ed());
 					    // ExecutableSuffix is a format string whose {0} takes the full path of
 					    // this program's entry assembly.
-					    suffix = (string)( FormatText( RegistrySettings.ExecutableSuffix, (object)(entryLocation)));
+					    suffix = FormatText( RegistrySettings.ExecutableSuffix, entryLocation);
 					    // The order of the seven parts is the order of the command line: key,
 					    // batch, registry paths, secondary, tertiary, suffix, final argument.
 					    string[] parts = new string[7];
@@ -178,26 +177,26 @@ namespace AppLaunch
 					    parts[4] = tertiaryPath;
 					    parts[5] = suffix;
 					    parts[6] = RegistrySettings.FinalArgument;
-					    arguments = (string)( ConcatAll(parts));
-					    result = ( ((AbAppExecute)launcher).startProgram(exePath, arguments, null, false, false));
+					    arguments = ConcatAll(parts);
+					    result = ((AbAppExecute)launcher).startProgram(exePath, arguments, null, false, false);
 				    }
 				    catch(MiwsException miwsError)
 				    {
 					    // This error was thrown or raised knowingly and already carries its mode,
 					    // so it is only shown.
-					    ExitModeDialogResult((object)(miwsError));
+					    ExitModeDialogResult(miwsError);
 				    }
 				    catch(Exception otherError)
 				    {
 					    // Other exceptions are wrapped in the prepared MiwsException so that the
 					    // message is shown in the same way.
-					    SetExceptionText((object)(error), (string)( ExceptionText((object)(otherError))));
-					    ShowErrorPrompt((object)(error));
+					    SetExceptionText(error, ExceptionText(otherError));
+					    ShowErrorPrompt(error);
 				    }
 			    }
 			    finally
 			    {
-				    LogErrorOut(error, 1, (string)(ResourceStrings.de()));
+				    LogErrorOut(error, 1, ResourceStrings.de());
 			    }
 			    // result stays 0 whenever an exception was caught, so every failure maps to false.
 			    if ( result != 1) { return false;}

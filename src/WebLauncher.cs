@@ -17,10 +17,10 @@ namespace AppLaunch
     class WebLauncher:AbAppExecute 
     {
         //  variable
-        private String myArg = (string)(ResourceStrings.dh());
+        private String myArg = ResourceStrings.dh();
 
         //  const
-        private static String MY_EXE = (string)(ResourceStrings.dg());
+        private static String MY_EXE = ResourceStrings.dg();
 
         //  delegation implement
         public override bool processStart()
@@ -77,33 +77,33 @@ namespace AppLaunch
 			    string exePath, arguments;
 			    int result = 0;
 			    // Made before the try so the finally block always has an object to log through.
-			    MiwsException error = new MiwsException((string)( JoinMessage(((WebLauncher)launcher).myArg, (string)(ResourceStrings.di()))));
+			    MiwsException error = new MiwsException(JoinMessage(((WebLauncher)launcher).myArg, ResourceStrings.di()));
 			    try
 			    {
 				    try
 				    {
-					    WriteLog(error, 1, (string)(ResourceStrings.dd()));
+					    WriteLog(error, 1, ResourceStrings.dd());
 					    // WebPath comes from the shared settings, so it must be set before this
 					    // runs. A null value concatenates as empty, which leaves a relative path.
-					    exePath = (string)( JoinExecutablePath(RegistrySettings.Instance.WebPath, (string)(ResourceStrings.dj()), WebLauncher.MY_EXE));
+					    exePath = JoinExecutablePath(RegistrySettings.Instance.WebPath, ResourceStrings.dj(), WebLauncher.MY_EXE);
 					    // Both keys are always formatted in; an empty argument still leaves the
 					    // fixed text of its format.
-					    arguments = (string)( JoinWebText(FormatRlpKey( RegistrySettings.RlpRegistryPath, (object)(RlpArgument(RlpInitDataInstance()))), FormatWebRegistry( RegistrySettings.WebRegistryPath, (object)(WebRegArgumentOf(WebInitDataInstance())))));
-					    result = ( ((AbAppExecute)launcher).startProgram(exePath,arguments, null,true,false));
+					    arguments = JoinWebText(FormatRlpKey( RegistrySettings.RlpRegistryPath, RlpArgument(RlpInitDataInstance())), FormatWebRegistry( RegistrySettings.WebRegistryPath, WebRegArgumentOf(WebInitDataInstance())));
+					    result = ((AbAppExecute)launcher).startProgram(exePath,arguments, null,true,false);
 				    }
 				    catch(MiwsException miwsError)
 				    {
-					    ShowWebOutMode((object)(miwsError));
+					    ShowWebOutMode(miwsError);
 				    }
 				    catch(Exception otherError)
 				    {
-					    SetExceptionParameter((object)(error), (string)( WebExceptionMessage((object)(otherError))));
-					    ShowWebErrorDialog((object)(error));
+					    SetExceptionParameter(error, WebExceptionMessage(otherError));
+					    ShowWebErrorDialog(error);
 				    }
 			    }
 			    finally
 			    {
-				    LogWebFailure(error, 1, (string)(ResourceStrings.de()));
+				    LogWebFailure(error, 1, ResourceStrings.de());
 			    }
 			    // result stays 0 after any exception, so a failed start and an error return the
 			    // same value.

@@ -18,10 +18,10 @@ namespace AppLaunch
     class WebRegistryLauncher:AbAppExecute 
     {
         //  variable
-        private String myArg = (string)(ResourceStrings.dz());
+        private String myArg = ResourceStrings.dz();
 
         //  const
-        private static String MY_EXE = (string)(ResourceStrings.dy());
+        private static String MY_EXE = ResourceStrings.dy();
 
         //  delegation implement
         public override bool processStart()
@@ -79,34 +79,34 @@ namespace AppLaunch
 			    string arguments;
 			    int result = 0;
 			    // Made before the try so the finally block always has an object to log through.
-			    MiwsException error = new MiwsException((string)( JoinMessage(((WebRegistryLauncher)launcher).myArg, (string)(ResourceStrings.di()))));
+			    MiwsException error = new MiwsException(JoinMessage(((WebRegistryLauncher)launcher).myArg, ResourceStrings.di()));
 			    try
 			    {
 				    try
 				    {
-					    WriteLog(error, 1, (string)(ResourceStrings.dd()));
+					    WriteLog(error, 1, ResourceStrings.dd());
 					    ((AbAppExecute)launcher).fillMissingRlpPath();
 					    // The path is WebPath plus a separator from resources plus the file name,
 					    // with no check that the file exists before the start call.
-					    exePath = (string)( JoinExecutablePath(RegistrySettings.Instance.WebPath, (string)(ResourceStrings.dj()), WebRegistryLauncher.MY_EXE));
+					    exePath = JoinExecutablePath(RegistrySettings.Instance.WebPath, ResourceStrings.dj(), WebRegistryLauncher.MY_EXE);
 					    // Unlike BuildRlpPath and BuildWebPath, both keys are always passed here,
 					    // even when they equal the defaults.
-					    arguments = (string)( JoinLaunchPath(FormatRlpKey( RegistrySettings.RlpRegistryPath, (object)(RlpArgument(RlpInitDataInstance()))), FormatWebUrl( RegistrySettings.WebRegistryPath, (object)(WebRegArgument(InitDataInstance())))));
-					    result = ( ((AbAppExecute)launcher).startProgram(exePath, arguments, null,false,false));
+					    arguments = JoinLaunchPath(FormatRlpKey( RegistrySettings.RlpRegistryPath, RlpArgument(RlpInitDataInstance())), FormatWebUrl( RegistrySettings.WebRegistryPath, WebRegArgument(InitDataInstance())));
+					    result = ((AbAppExecute)launcher).startProgram(exePath, arguments, null,false,false);
 				    }
 				    catch(MiwsException miwsError)
 				    {
-					    ShowOutModeResult((object)(miwsError));
+					    ShowOutModeResult(miwsError);
 				    }
 				    catch(Exception otherError)
 				    {
-					    SetExceptionParameter((object)(error), (string)( ExceptionMessageText((object)(otherError))));
-					    ShowErrorOutcome((object)(error));
+					    SetExceptionParameter(error, ExceptionMessageText(otherError));
+					    ShowErrorOutcome(error);
 				    }
 			    }
 			    finally
 			    {
-				    LogFailureOut(error, 1, (string)(ResourceStrings.de()));
+				    LogFailureOut(error, 1, ResourceStrings.de());
 			    }
 			    // Any caught exception leaves result at 0, so this returns false.
 			    if ( result != 1) { return false;}
