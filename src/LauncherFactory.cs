@@ -38,29 +38,29 @@ namespace AppLaunch
 				{
 					launcher = new WebLauncher();
 				}
-				else if ( ModeHelper.IsProgramDownloadMode( ModeHelper.LicenseModeValue( ModeHelper.InitDataForLicense()), ModeHelper.ProgramDownloadMode()))
+				else if ( ModeHelper.IsProgramDownloadMode( ModeHelper.CurrentMode( ModeHelper.CurrentInitData()), ModeHelper.ProgramDownloadMode()))
 				{
 					launcher = new WebAppLauncher();
 				}
-				else if ( ModeHelper.IsProfileDownloadMode( ModeHelper.DownloadModeValue( ModeHelper.InitDataForDownload()), ModeHelper.ProfileDownloadMode()))
+				else if ( ModeHelper.IsProfileDownloadMode( ModeHelper.CurrentMode( ModeHelper.CurrentInitData()), ModeHelper.ProfileDownloadMode()))
 				{
 					launcher = new WebRegistryLauncher();
 				}
-				else if ( ModeHelper.IsRipExeMode( ModeHelper.ProfileModeValue( ModeHelper.InitDataForProfile()), ModeHelper.RipExeModeName()))
+				else if ( ModeHelper.IsRipExeMode( ModeHelper.CurrentMode( ModeHelper.CurrentInitData()), ModeHelper.RipExeModeName()))
 				{
 					// The RipExe mode gets the default LicensedAppLauncher, while the printer and
 					// profile manager modes below pass false.
 					launcher = new LicensedAppLauncher();
 				}
-				else if ( ModeHelper.IsPrinterManagerMode( ModeHelper.RipExeModeValue( ModeHelper.InitDataForRipExe()), ModeHelper.PrinterManagerMode()))
+				else if ( ModeHelper.IsPrinterManagerMode( ModeHelper.CurrentMode( ModeHelper.CurrentInitData()), ModeHelper.PrinterManagerMode()))
 				{
 					launcher = new LicensedAppLauncher(false);
 				}
-				else if ( ModeHelper.IsProfileManagerMode( ModeHelper.PrinterModeValue( ModeHelper.InitDataForPrinter()), ModeHelper.ProfileManagerMode()))
+				else if ( ModeHelper.IsProfileManagerMode( ModeHelper.CurrentMode( ModeHelper.CurrentInitData()), ModeHelper.ProfileManagerMode()))
 				{
 					launcher = new LicensedAppLauncher(false);
 				}
-				else if ( ModeHelper.IsAgLicensePageMode( ModeHelper.ProfileManagerModeValue( ModeHelper.InitDataForProfileManager()), ModeHelper.AgLicensePageMode()))
+				else if ( ModeHelper.IsAgLicensePageMode( ModeHelper.CurrentMode( ModeHelper.CurrentInitData()), ModeHelper.AgLicensePageMode()))
 				{
 					launcher = new AgLicensePageLauncher();
 				}
@@ -78,7 +78,7 @@ namespace AppLaunch
 			}
 			finally
 			{
-				ModeHelper.LogModeErrorOut(error, 1, ResourceStrings.de());
+				ModeHelper.WriteLog(error, 1, ResourceStrings.de());
 			}
 			// Null when nothing matched or something failed. The closing log line has already been
 			// written by finally.
@@ -104,39 +104,21 @@ namespace AppLaunch
 
             internal static string LicenseMode() { return TelriVikCom.ComConst.AbComConst.MODE_LICENSE; }
             internal static bool IsLicenseMode(string first, string second) { return first == second; }
-            internal static object InitDataForLicense() { return InitData.Instance; }
-
-            internal static string LicenseModeValue(object data) { return ((InitData)data).ModeMiws; }
 
             internal static string ProgramDownloadMode() { return TelriVikCom.ComConst.AbComConst.MODE_PROGRAMDL; }
             internal static bool IsProgramDownloadMode(string first, string second) { return first == second; }
-            internal static object InitDataForDownload() { return InitData.Instance; }
-
-            internal static string DownloadModeValue(object data) { return ((InitData)data).ModeMiws; }
 
             internal static string ProfileDownloadMode() { return TelriVikCom.ComConst.AbComConst.MODE_PROFILEDL; }
             internal static bool IsProfileDownloadMode(string first, string second) { return first == second; }
-            internal static object InitDataForProfile() { return InitData.Instance; }
-
-            internal static string ProfileModeValue(object data) { return ((InitData)data).ModeMiws; }
 
             internal static string RipExeModeName() { return TelriVikCom.ComConst.AbComConst.MODE_RIPEXE; }
             internal static bool IsRipExeMode(string first, string second) { return first == second; }
-            internal static object InitDataForRipExe() { return InitData.Instance; }
-
-            internal static string RipExeModeValue(object data) { return ((InitData)data).ModeMiws; }
 
             internal static string PrinterManagerMode() { return TelriVikCom.ComConst.AbComConst.MODE_PRINTERMANAGER; }
             internal static bool IsPrinterManagerMode(string first, string second) { return first == second; }
-            internal static object InitDataForPrinter() { return InitData.Instance; }
-
-            internal static string PrinterModeValue(object data) { return ((InitData)data).ModeMiws; }
 
             internal static string ProfileManagerMode() { return TelriVikCom.ComConst.AbComConst.MODE_PROFILEMANAGER; }
             internal static bool IsProfileManagerMode(string first, string second) { return first == second; }
-            internal static object InitDataForProfileManager() { return InitData.Instance; }
-
-            internal static string ProfileManagerModeValue(object data) { return ((InitData)data).ModeMiws; }
 
             internal static string AgLicensePageMode() { return TelriVikCom.ComConst.AbComConst.MODE_AGLICENSEPAGE; }
             internal static bool IsAgLicensePageMode(string first, string second) { return first == second; }
@@ -147,8 +129,6 @@ namespace AppLaunch
             internal static void SetExceptionParameter(object error, string message) { ((MiwsException)error).SetParameter(message); }
 
             internal static DialogResult ShowModeErrorDialog(object error) { return ((MiwsException)error).NtErrOutWithDialog(); }
-
-            internal static void LogModeErrorOut(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
         }
 
 	}

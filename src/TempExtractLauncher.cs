@@ -74,8 +74,6 @@ namespace AppLaunch
 
             internal static string JoinText(string first, string second) { return first + second; }
 
-            internal static void WriteExceptionLog(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
-
             internal static object EntryAssembly() { return Assembly.GetEntryAssembly(); }
 
             internal static string AssemblyLocation(object assembly) { return ((System.Reflection.Assembly)assembly).Location; }
@@ -108,8 +106,6 @@ namespace AppLaunch
 
             internal static DialogResult ShowErrorPrompt(object error) { return ((MiwsException)error).NtErrOutWithDialog(); }
 
-            internal static void LogErrorOut(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
-
             internal static bool FileExists(string path) { return System.IO.File.Exists(path); }
 
             internal static void DeleteFile(string path) { System.IO.File.Delete(path); }
@@ -138,7 +134,7 @@ namespace AppLaunch
 			    {
 				    try
 				    {
-					    WriteExceptionLog(error, 1, ResourceStrings.dd());
+					    WriteLog(error, 1, ResourceStrings.dd());
 					    entryLocation = AssemblyLocation(EntryAssembly());
 					    // The unpack folder is simply appended to Path.GetTempPath(), which
 					    // already ends with a separator.
@@ -196,7 +192,7 @@ namespace AppLaunch
 			    }
 			    finally
 			    {
-				    LogErrorOut(error, 1, ResourceStrings.de());
+				    WriteLog(error, 1, ResourceStrings.de());
 			    }
 			    // result stays 0 whenever an exception was caught, so every failure maps to false.
 			    if ( result != 1) { return false;}

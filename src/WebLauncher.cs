@@ -56,7 +56,7 @@ namespace AppLaunch
 
             internal static string FormatWebRegistry(string format, object value) { return String.Format(format, value); }
 
-            internal static string JoinWebText(string first, string second) { return first + second; }
+            internal static string JoinArguments(string first, string second) { return first + second; }
 
             internal static DialogResult ShowWebOutMode(object error) { return ((MiwsException)error).NtOutwithMode(); }
 
@@ -65,8 +65,6 @@ namespace AppLaunch
             internal static void SetExceptionParameter(object error, string message) { ((MiwsException)error).SetParameter(message); }
 
             internal static DialogResult ShowWebErrorDialog(object error) { return ((MiwsException)error).NtErrOutWithDialog(); }
-
-            internal static void LogWebFailure(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
 
             /// <summary>
             /// Returns true only when the start call returns 1. Every exception is shown in a
@@ -88,7 +86,7 @@ namespace AppLaunch
 					    exePath = JoinExecutablePath(RegistrySettings.Instance.WebPath, ResourceStrings.dj(), WebLauncher.MY_EXE);
 					    // Both keys are always formatted in; an empty argument still leaves the
 					    // fixed text of its format.
-					    arguments = JoinWebText(FormatRlpKey( RegistrySettings.RlpRegistryPath, RlpArgument(RlpInitDataInstance())), FormatWebRegistry( RegistrySettings.WebRegistryPath, WebRegArgumentOf(WebInitDataInstance())));
+					    arguments = JoinArguments(FormatRlpKey( RegistrySettings.RlpRegistryPath, RlpArgument(RlpInitDataInstance())), FormatWebRegistry( RegistrySettings.WebRegistryPath, WebRegArgumentOf(WebInitDataInstance())));
 					    result = ((AbAppExecute)launcher).startProgram(exePath,arguments, null,true,false);
 				    }
 				    catch(MiwsException miwsError)
@@ -103,7 +101,7 @@ namespace AppLaunch
 			    }
 			    finally
 			    {
-				    LogWebFailure(error, 1, ResourceStrings.de());
+				    WriteLog(error, 1, ResourceStrings.de());
 			    }
 			    // result stays 0 after any exception, so a failed start and an error return the
 			    // same value.

@@ -55,9 +55,9 @@ namespace AppLaunch
 
             internal static string WebRegArgument(object data) { return ((InitData)data).ArgRegWeb; }
 
-            internal static string FormatWebUrl(string format, object value) { return String.Format(format, value); }
+            internal static string FormatWebRegistry(string format, object value) { return String.Format(format, value); }
 
-            internal static string JoinLaunchPath(string first, string second) { return first + second; }
+            internal static string JoinArguments(string first, string second) { return first + second; }
 
             internal static DialogResult ShowOutModeResult(object error) { return ((MiwsException)error).NtOutwithMode(); }
 
@@ -66,8 +66,6 @@ namespace AppLaunch
             internal static void SetExceptionParameter(object error, string message) { ((MiwsException)error).SetParameter(message); }
 
             internal static DialogResult ShowErrorOutcome(object error) { return ((MiwsException)error).NtErrOutWithDialog(); }
-
-            internal static void LogFailureOut(object error, int level, string message) { ((MiwsException)error).NtLogOut(level, message); }
 
             /// <summary>
             /// Same pattern as the other launchers: one prepared exception, a closing log line in
@@ -91,7 +89,7 @@ namespace AppLaunch
 					    exePath = JoinExecutablePath(RegistrySettings.Instance.WebPath, ResourceStrings.dj(), WebRegistryLauncher.MY_EXE);
 					    // Unlike BuildRlpPath and BuildWebPath, both keys are always passed here,
 					    // even when they equal the defaults.
-					    arguments = JoinLaunchPath(FormatRlpKey( RegistrySettings.RlpRegistryPath, RlpArgument(RlpInitDataInstance())), FormatWebUrl( RegistrySettings.WebRegistryPath, WebRegArgument(InitDataInstance())));
+					    arguments = JoinArguments(FormatRlpKey( RegistrySettings.RlpRegistryPath, RlpArgument(RlpInitDataInstance())), FormatWebRegistry( RegistrySettings.WebRegistryPath, WebRegArgument(InitDataInstance())));
 					    result = ((AbAppExecute)launcher).startProgram(exePath, arguments, null,false,false);
 				    }
 				    catch(MiwsException miwsError)
@@ -106,7 +104,7 @@ namespace AppLaunch
 			    }
 			    finally
 			    {
-				    LogFailureOut(error, 1, ResourceStrings.de());
+				    WriteLog(error, 1, ResourceStrings.de());
 			    }
 			    // Any caught exception leaves result at 0, so this returns false.
 			    if ( result != 1) { return false;}
