@@ -21,7 +21,7 @@ namespace AppLaunch
 
         private string ClassName;
         private string COPY_SOURCE_FOLDER;
-        private string TEMP_DEST_FOLDER;
+        private string REST_ARGUMENTS;
         private bool pr_licenseCheck_ExitFlg;
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace AppLaunch
         {
             bool r_bool = false;
             PropResourceIO LangResObj = new PropResourceIO();
-			String src_folder,tranInfoFileName;
+			String src_folder,rest_arguments;
 
 			TelriVikCom.MiwsExcept.MiwsException miwsExceptObj 
 				= new TelriVikCom.MiwsExcept.MiwsException( this.ClassName + LauncherStrings.ee() );
@@ -63,14 +63,14 @@ namespace AppLaunch
 				/***
 				 * 引数取得
 				 **/
-				if( !getArgumentInfo( InitData.Instance.ArgBat, out src_folder, out tranInfoFileName )){
+				if( !getArgumentInfo( InitData.Instance.ArgBat, out src_folder, out rest_arguments )){
 					return r_bool;
 				}
 
 				// These fields feed processStart, so initializeApp must run first or the path and
 				// argument building sees nulls.
 				COPY_SOURCE_FOLDER = src_folder;
-				TEMP_DEST_FOLDER = tranInfoFileName;
+				REST_ARGUMENTS = rest_arguments;
 
 				/***
 				 * リソース情報をセットアップ
@@ -133,7 +133,7 @@ namespace AppLaunch
             /***
              * 変数宣言
              **/
-            String strArg,temp_path,ToFile ;
+            String strArg,work_folder,ToFile ;
             String argKey = null;
             OperatingSystem osInfoObj = null;
             RegFileAccess reggeti_obj = null;
@@ -221,12 +221,12 @@ namespace AppLaunch
                     // Program path is RlpPath, a separator, then the value taken from the source
                     // folder argument.
                     ToFile = RegistrySettings.Instance.RlpPath + LauncherStrings.dj() + COPY_SOURCE_FOLDER;
-                    temp_path = RegistrySettings.Instance.RlpPath + LauncherStrings.dj();
+                    work_folder = RegistrySettings.Instance.RlpPath + LauncherStrings.dj();
                     getArgKey(ref argKey);
 
                     // Argument order is the remaining arguments, separator, formatted registry
                     // path with the key, separator, then the group flag appended below.
-                    strArg = TEMP_DEST_FOLDER + LauncherStrings.et()
+                    strArg = REST_ARGUMENTS + LauncherStrings.et()
                         + String.Format(RegistrySettings.RlpRegistryPath, InitData.Instance.ArgRegRLP)
                         + argKey + LauncherStrings.et();
 
@@ -259,7 +259,7 @@ namespace AppLaunch
                         strArg = strArg + String.Format(RegistrySettings.AuxiliaryValueTwo, AbComConst.RLP_ARG_G_USERS);
                     }
 
-                    rltmp = startProgram(ToFile, strArg, temp_path, false, true);
+                    rltmp = startProgram(ToFile, strArg, work_folder, false, true);
                 }
 
             }
@@ -293,9 +293,9 @@ namespace AppLaunch
 
 		/// <summary>
 		/// Splits the batch argument on the separator; the item whose key matches becomes the
-		/// source folder and all other items are rejoined as the destination.
+		/// source folder and all other items are rejoined as the remaining arguments.
 		/// </summary>
-		private bool getArgumentInfo( String argBatStr, out String copysourceFolder, out String tempDestfolder ){
+		private bool getArgumentInfo( String argBatStr, out String copysourceFolder, out String restArguments ){
 			
 			bool r_bool = false;
             Int32 restCount = 0;
@@ -303,7 +303,7 @@ namespace AppLaunch
             String[] separatorAry = new String[] { LauncherStrings.et() };
             String[] keySeparatorAry = new String[] { LauncherStrings.eu() };
             String sourceFolder = null;
-            String destFolder = null;
+            String restArgs = null;
 
 			/***
 			* 変数宣言
@@ -339,7 +339,7 @@ namespace AppLaunch
                     // Joins the whole array, including null slots, so one trailing separator per
                     // matched item is added; for a, key=b, c the result is a, c and a trailing
                     // separator.
-                    destFolder = String.Join(LauncherStrings.et(), restAry);
+                    restArgs = String.Join(LauncherStrings.et(), restAry);
                 }
 
                 r_bool = true;
@@ -358,7 +358,7 @@ namespace AppLaunch
 				// Outputs are assigned in finally so they are set even when parsing failed,
 				// holding whatever was found so far.
 				copysourceFolder = sourceFolder;
-				tempDestfolder = destFolder;
+				restArguments = restArgs;
 		        /***
 				 * 終了ログ出力
 				 **/
